@@ -123,6 +123,7 @@ namespace Dragonflamehighschool2
             Tex_ending03e.Dispose();
             Tex_ending04e.Dispose();
             Tex_ending05e.Dispose();
+            Tex_ending06e.Dispose();
             Tex_max.Dispose();
             Tex_lyrics.Dispose();
             Tex_theend.Dispose();
@@ -166,6 +167,17 @@ namespace Dragonflamehighschool2
             Tex_shop05.Dispose();
             Tex_shop05e.Dispose();
             Tex_shop0501.Dispose();
+            Tex_shop06.Dispose();
+            Tex_shop06e.Dispose();
+            Tex_shop0601.Dispose();
+            Tex_shop07.Dispose();
+            Tex_shop07e.Dispose();
+            Tex_shop0701.Dispose();
+            Tex_shop08.Dispose();
+            Tex_shop08e.Dispose();
+            Tex_shop0801.Dispose();
+            Tex_shop0802.Dispose();
+            Tex_shop0803.Dispose();
             Tex_shopso.Dispose();
 
             Tex_skill1.Dispose();
