@@ -80,14 +80,17 @@ namespace Dragonflamehighschool2.Tests
         /// </summary>
         public void EnterStage(int stage)
         {
-            Load();
+            if (Player.loadf == 0)
+            {
+                Load();
+            }
+
             Player.storyf = 0;
             Step(16);
             Press(Keys.Z);
             Step(52);
             Assert.Equal(1, Player.mode);
             Player.stage = stage;
-            Player.highstage = stage;
             Game.MapInit();
             Step(52);
         }
