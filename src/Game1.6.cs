@@ -312,19 +312,23 @@ namespace Dragonflamehighschool2
                 }
             }
 
-            if (player.tukamif <= 1)
-            {
-                player.tukamif = 0;
+            // The hands hold a foe (2), are on a dizzy one (1), or are free; a hold also ends when
+            // the stage changes under it.
+            int grab = 0;
 
-                for (int i = 0; i < player.stageenemy; i++)
+            for (int i = 0; i < player.stageenemy; i++)
+            {
+                if (enemy[i].state == 1 && enemy[i].tukamif == 2)
                 {
-                    if (enemy[i].state == 1 && enemy[i].hp > 0 && enemy[i].damagef == 4 && enemy[i].tukamif == 1 && InReach(enemy[i], 40))
-                    {
-                        player.tukamif = 1;
-                        i = player.stageenemy;
-                    }
+                    grab = 2;
+                }
+                else if (grab == 0 && enemy[i].state == 1 && enemy[i].hp > 0 && enemy[i].damagef == 4 && enemy[i].tukamif == 1 && InReach(enemy[i], 40))
+                {
+                    grab = 1;
                 }
             }
+
+            player.tukamif = grab;
         }
 
         /// <summary>
