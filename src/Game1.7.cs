@@ -67,14 +67,14 @@ namespace Dragonflamehighschool2
                 // The player walks in from x -100 while the captions come and go.
                 Vector2 walk = new Vector2(Math.Min(player.x + frame, 288), player.y);
                 spriteBatch.Draw(Tex_chara, walk, CharaSource(player), fade, Rotation, Vector2.Zero, Scale, SpriteEffects.None, Depth);
-                spriteBatch.Draw(Tex_lyrics, new Vector2(160, 40), null, fade, Rotation, Vector2.Zero, Scale, SpriteEffects.None, 0.9f);
+                spriteBatch.Draw(Tex_lyrics, new Vector2(160, 40), null, fade, Rotation, Vector2.Zero, Scale, SpriteEffects.None, 0.25f);
                 byte[] captions = { player.alpha5, player.alpha6, player.alpha7, player.alpha8, player.alpha9, player.alpha10, player.alpha11 };
                 Texture2D[] ja = { Tex_ending01, Tex_ending02, Tex_ending03, Tex_ending04, Tex_ending05, Tex_ending06, Tex_ending07 };
                 Texture2D[] en = { Tex_ending01e, Tex_ending02e, Tex_ending03e, Tex_ending04e, Tex_ending05e, Tex_ending06e, Tex_ending07 };
 
                 for (int i = 0; i < 7; i++)
                 {
-                    spriteBatch.Draw(Lang(ja[i], en[i]), new Vector2(160, 400), null, Color.White * (captions[i] / 255f), Rotation, Vector2.Zero, Scale, SpriteEffects.None, 0.3f);
+                    spriteBatch.Draw(Lang(ja[i], en[i]), Vector2.Zero, null, Color.White * (captions[i] / 255f), Rotation, Vector2.Zero, Scale, SpriteEffects.None, 0.9f);
                 }
 
                 spriteBatch.Draw(Tex_theend, new Vector2(160, 208), null, Color.White * (player.alpha14 / 255f), Rotation, Vector2.Zero, Scale, SpriteEffects.None, 0.2f);
@@ -264,7 +264,7 @@ namespace Dragonflamehighschool2
 
             if (player.pausef == 1)
             {
-                spriteBatch.Draw(Lang(Tex_pause, Tex_pausee), new Vector2(160, 140), null, Color.White, Rotation, Vector2.Zero, Scale, SpriteEffects.None, 0.03f);
+                spriteBatch.Draw(Lang(Tex_pause, Tex_pausee), Vector2.Zero, null, Color.White, Rotation, Vector2.Zero, Scale, SpriteEffects.None, 0.03f);
             }
             else if (player.pausef == 2)
             {
@@ -301,11 +301,11 @@ namespace Dragonflamehighschool2
             }
             else if (player.pausef == 3)
             {
-                spriteBatch.Draw(Lang(Tex_menu1, Tex_menu1e), new Vector2(160, 140), null, Color.White, Rotation, Vector2.Zero, Scale, SpriteEffects.None, 0.03f);
+                spriteBatch.Draw(Lang(Tex_menu1, Tex_menu1e), Vector2.Zero, null, Color.White, Rotation, Vector2.Zero, Scale, SpriteEffects.None, 0.03f);
 
                 if (player.highstage >= 4)
                 {
-                    spriteBatch.Draw(Lang(Tex_menu2, Tex_menu2e), new Vector2(160, 140), null, Color.White, Rotation, Vector2.Zero, Scale, SpriteEffects.None, 0.025f);
+                    spriteBatch.Draw(Lang(Tex_menu2, Tex_menu2e), Vector2.Zero, null, Color.White, Rotation, Vector2.Zero, Scale, SpriteEffects.None, 0.025f);
                 }
             }
 
