@@ -47,6 +47,32 @@ namespace Dragonflamehighschool2.Tests
         }
 
         [Fact]
+        public void A_swung_stage_3_item_goes_back_to_its_hold_so_it_can_still_be_thrown()
+        {
+            using var run = new GameRun();
+            run.EnterStage(3);
+            Character item = run.Obj[0];
+            run.Player.x = item.x - 16;
+            run.Player.y = 194;
+            run.Player.oy = 194;
+            run.Step();
+            run.Press(Keys.X);
+            run.Step(12);
+            Assert.Equal(4, item.itemf);
+
+            run.Step(45);
+            run.Press(Keys.X);
+            Assert.Equal(14, run.Player.attackf);
+            Assert.Equal(2, item.itemf);
+            run.Step(30);
+            Assert.Equal(4, item.itemf);
+
+            run.Step(30);
+            run.Press(Keys.C);
+            Assert.Equal(1, item.job);
+        }
+
+        [Fact]
         public void A_dizzy_foe_is_grabbed_with_X_and_thrown_with_C()
         {
             using var run = new GameRun();
