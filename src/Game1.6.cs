@@ -105,6 +105,7 @@ namespace Dragonflamehighschool2
         /// </summary>
         private void UpdatePlayer()
         {
+            bool landed = false;
             player.x += player.v2 + player.fr - player.fl;
 
             if (player.jumpf == 1)
@@ -122,12 +123,7 @@ namespace Dragonflamehighschool2
                     player.chakuchiframe = frame;
                     player.senpuf = 0;
                     player.wazacount = 0;
-
-                    // Air attacks end on landing; a held charge does not.
-                    if (player.attackf != 10 && player.attackf != 12)
-                    {
-                        player.attackf = 0;
-                    }
+                    landed = true;
                 }
             }
             else
@@ -195,10 +191,11 @@ namespace Dragonflamehighschool2
             player.v1 = 0;
             player.v2 = 0;
 
+            // An attack ends after its frames, an air attack also on landing; a held charge does not.
             if (player.attackf != 0 &&
                 player.attackf != 10 &&
                 player.attackf != 12 &&
-                frame - player.attackframe >= attackFrames[player.attackf])
+                (landed || frame - player.attackframe >= attackFrames[player.attackf]))
             {
                 player.attackf = 0;
 
