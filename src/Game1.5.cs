@@ -793,7 +793,8 @@ namespace Dragonflamehighschool2
                 }
 
                 // clearf means 1 left by the right edge (next stage), 2 left by the left edge
-                // (previous stage), 3 retry or warp (back to the title screen). Cases 1 and 2 save
+                // (previous stage), 3 retry or warp (to the band's first stage or the warp's stage)
+                // or, from the pause menu's quit, back to the title screen. Cases 1 and 2 save
                 // progress before the stage changes.
                 if (player.clearf == 1 ||
                     player.clearf == 2 ||
@@ -1324,9 +1325,10 @@ namespace Dragonflamehighschool2
                     }
                 }
 
-                // A retry or warp (clearf 3) fades alpha by 5 per frame and, at 0, returns to mode
-                // 0 with the pause cleared and frame restarted. This fade runs alongside the clear
-                // fade above, which fades by 10 per frame.
+                // A clearf 3 fades alpha by 5 per frame and, at 0, returns to mode 0 with the pause
+                // cleared and frame restarted. A retry or warp changes the stage above first, and
+                // MapInit clears clearf; only the pause quit, which keeps pausef 1 and so stops
+                // frame before the clear's wait ends, reaches the title here.
                 if (player.clearf == 3)
                 {
                     if (player.alpha <= 0)

@@ -73,7 +73,8 @@ namespace Dragonflamehighschool2
                 }
 
                 // alpha2 is the stage's fade: it rises while the stage runs and, once a clear has
-                // waited 10 frames, falls with alpha until the stage change runs at 0.
+                // waited 10 frames, falls by 30 so the stage change runs at 0 before a retry's own
+                // fade of alpha (UpdateInput) would reach the title.
                 if (player.clearf == 0)
                 {
                     if (player.alpha2 >= 255)
@@ -87,13 +88,13 @@ namespace Dragonflamehighschool2
                 }
                 else if (frame - player.clearframe > 10)
                 {
-                    if (player.alpha2 <= 10)
+                    if (player.alpha2 <= 30)
                     {
                         player.alpha2 = 0;
                     }
                     else
                     {
-                        player.alpha2 -= 10;
+                        player.alpha2 -= 30;
                     }
                 }
             }

@@ -61,7 +61,7 @@ namespace Dragonflamehighschool2.Tests
         }
 
         [Fact]
-        public void A_beaten_player_goes_back_to_the_title_through_clearf_3()
+        public void A_beaten_player_retries_on_the_bands_first_stage_with_full_hp()
         {
             using var run = FaceLoneFoe(2);
             run.Player.hp = 0;
@@ -70,8 +70,10 @@ namespace Dragonflamehighschool2.Tests
             Assert.Equal(1, run.Player.deadcount);
             run.Step(62);
             Assert.Equal(3, run.Player.clearf);
-            run.Step(30);
-            Assert.Equal(0, run.Player.mode);
+            run.Step(40);
+            Assert.Equal(1, run.Player.mode);
+            Assert.Equal(1, run.Player.stage);
+            Assert.Equal(run.Player.mhp, run.Player.hp);
         }
     }
 }

@@ -20,7 +20,7 @@ namespace Dragonflamehighschool2.Tests
             }
 
             // The stage changes once the fade has darkened the screen, not at once.
-            Assert.InRange(fading, 30, 60);
+            Assert.InRange(fading, 15, 30);
             Assert.Equal(3, run.Player.stage);
             Assert.Equal(-19, run.Player.x);
             Assert.Equal(2, run.Player.highstage);

@@ -43,6 +43,25 @@ namespace Dragonflamehighschool2.Tests
         }
 
         [Fact]
+        public void Shop_8s_row_1_takes_100_gold_and_lands_on_stage_18_in_play()
+        {
+            using var run = new GameRun();
+            run.EnterStage(13);
+            run.Player.gold = 300;
+            WalkUpAtTheDoor(run, 200);
+            Assert.Equal(8, run.Player.shopf);
+
+            run.Step(55);
+            run.Press(Keys.Z);
+            Assert.Equal(200, run.Player.gold);
+            run.Step(40);
+            Assert.Equal(18, run.Player.stage);
+            Assert.Equal(1, run.Player.mode);
+            Assert.Equal(192, run.Player.x);
+            Assert.Equal(1, run.Enemy[0].state);
+        }
+
+        [Fact]
         public void A_shop_does_not_open_again_within_50_frames_of_leaving()
         {
             using var run = new GameRun();
