@@ -1675,7 +1675,7 @@ namespace Dragonflamehighschool2
                                       gamePadStates[player.index].ThumbSticks.Left.X == 0))
                             {
                                 player.changekey = 1;
-                                player.attackf = FramesPerSec;
+                                player.attackf = 26;
                                 player.attackframe = frame;
                                 soundBank.GetCue("attack01").Play();
 

@@ -510,7 +510,7 @@ namespace Dragonflamehighschool2
                         {
                             HitEnemy(i, power, false, player.dir);
                         }
-                        else if (hit >= 2 && (player.attackf == 24 || player.attackf == FramesPerSec))
+                        else if (hit >= 2 && (player.attackf == 24 || player.attackf == 26))
                         {
                             enemy[i].tukamif = 3;
                             enemy[i].dir = player.dir;
