@@ -121,42 +121,42 @@ namespace Dragonflamehighschool2
 				this.enemy[i].paturnf = 0;
 				this.enemy[i].dirframe = 0;
 			}
-			for (int j = 0; j < 50; j++)
+			for (int i = 0; i < 50; i++)
 			{
-				this.effect1[j].state = 0;
-				this.effect1[j].g = 0f;
-				this.effect1[j].job = 0;
-				this.effect1[j].damageframe = 0;
+				this.effect1[i].state = 0;
+				this.effect1[i].g = 0f;
+				this.effect1[i].job = 0;
+				this.effect1[i].damageframe = 0;
 			}
-			for (int k = 0; k < 50; k++)
+			for (int i = 0; i < 50; i++)
 			{
-				this.effect2[k].state = 0;
-				this.effect2[k].damageframe = 0;
+				this.effect2[i].state = 0;
+				this.effect2[i].damageframe = 0;
 			}
-			for (int l = 0; l < 100; l++)
+			for (int i = 0; i < 100; i++)
 			{
-				this.exp[l].state = 0;
+				this.exp[i].state = 0;
 			}
-			for (int m = 0; m < 100; m++)
+			for (int i = 0; i < 100; i++)
 			{
-				this.block[m].state = 0;
-				this.block[m].attackframe = 0;
-				this.block[m].g = 0f;
+				this.block[i].state = 0;
+				this.block[i].attackframe = 0;
+				this.block[i].g = 0f;
 			}
-			for (int n = 0; n < 10; n++)
+			for (int i = 0; i < 10; i++)
 			{
-				this.obj[n].state = 0;
-				this.obj[n].g = 0f;
-				this.obj[n].fr = 0f;
-				this.obj[n].fl = 0f;
-				this.obj[n].itemf = 0;
-				this.obj[n].job = 0;
+				this.obj[i].state = 0;
+				this.obj[i].g = 0f;
+				this.obj[i].fr = 0f;
+				this.obj[i].fl = 0f;
+				this.obj[i].itemf = 0;
+				this.obj[i].job = 0;
 				// Empty objs get enemyno 100 rather than 0, unlike the enemy slots.
-				this.obj[n].enemyno = 100;
-				this.obj[n].jumpf = 0;
-				this.obj[n].layerf = 0;
-				this.obj[n].damagef = 0;
-				this.obj[n].damageframe = 0;
+				this.obj[i].enemyno = 100;
+				this.obj[i].jumpf = 0;
+				this.obj[i].layerf = 0;
+				this.obj[i].damagef = 0;
+				this.obj[i].damageframe = 0;
 			}
 			// Stages with no branch here (6 to 17, or 19 and up) place nothing, so stageenemy
 			// stays 0.
@@ -166,16 +166,16 @@ namespace Dragonflamehighschool2
 				// stage).
 				if (this.player.highstage <= this.player.stage)
 				{
-					for (int num = 0; num < 3; num++)
+					for (int i = 0; i < 3; i++)
 					{
-						this.enemy[num].kind = 7;
+						this.enemy[i].kind = 7;
 						// count is staggered by slot index: 0, 10, 20 for slots 0 to 2, and 30,
 						// 40, 50 for slots 3 to 5.
-						this.enemy[num].count = num * 10;
-						this.enemy[num].state = 1;
-						this.enemy[num].hp = 1;
-						this.enemy[num].ap = 0;
-						this.enemy[num].dp = 0;
+						this.enemy[i].count = i * 10;
+						this.enemy[i].state = 1;
+						this.enemy[i].hp = 1;
+						this.enemy[i].ap = 0;
+						this.enemy[i].dp = 0;
 					}
 					this.enemy[0].x = 192f;
 					this.enemy[0].y = 288f;
@@ -189,14 +189,14 @@ namespace Dragonflamehighschool2
 					this.enemy[2].y = 320f;
 					this.enemy[2].dir = 1;
 					this.enemy[2].enemyno = 3;
-					for (int num2 = 3; num2 < 6; num2++)
+					for (int i = 3; i < 6; i++)
 					{
-						this.enemy[num2].kind = 1;
-						this.enemy[num2].count = num2 * 10;
-						this.enemy[num2].state = 1;
-						this.enemy[num2].hp = 15;
-						this.enemy[num2].ap = 5;
-						this.enemy[num2].dp = 0;
+						this.enemy[i].kind = 1;
+						this.enemy[i].count = i * 10;
+						this.enemy[i].state = 1;
+						this.enemy[i].hp = 15;
+						this.enemy[i].ap = 5;
+						this.enemy[i].dp = 0;
 					}
 					this.enemy[3].x = 640f;
 					this.enemy[3].y = 288f;
@@ -218,17 +218,17 @@ namespace Dragonflamehighschool2
 				}
 				else if (this.player.highstage >= 18)
 				{
-					for (int num3 = 0; num3 < 1; num3++)
+					for (int i = 0; i < 1; i++)
 					{
-						this.enemy[num3].kind = 8;
-						this.enemy[num3].dir = 2;
-						this.enemy[num3].enemyno = 0;
-						this.enemy[num3].count = num3 * 10;
-						this.enemy[num3].state = 1;
-						this.enemy[num3].hp = 1000;
-						this.enemy[num3].ap = 50;
-						this.enemy[num3].dp = 40;
-						this.enemy[num3].shagamif = 7;
+						this.enemy[i].kind = 8;
+						this.enemy[i].dir = 2;
+						this.enemy[i].enemyno = 0;
+						this.enemy[i].count = i * 10;
+						this.enemy[i].state = 1;
+						this.enemy[i].hp = 1000;
+						this.enemy[i].ap = 50;
+						this.enemy[i].dp = 40;
+						this.enemy[i].shagamif = 7;
 					}
 					this.enemy[0].x = 352f;
 					this.enemy[0].y = 192f;
@@ -238,15 +238,15 @@ namespace Dragonflamehighschool2
 			}
 			else if (this.player.stage == 2)
 			{
-				for (int num4 = 0; num4 < 4; num4++)
+				for (int i = 0; i < 4; i++)
 				{
-					this.enemy[num4].kind = 1;
-					this.enemy[num4].dir = 2;
-					this.enemy[num4].count = num4 * 10;
-					this.enemy[num4].state = 1;
-					this.enemy[num4].hp = 22;
-					this.enemy[num4].ap = 6;
-					this.enemy[num4].dp = 0;
+					this.enemy[i].kind = 1;
+					this.enemy[i].dir = 2;
+					this.enemy[i].count = i * 10;
+					this.enemy[i].state = 1;
+					this.enemy[i].hp = 22;
+					this.enemy[i].ap = 6;
+					this.enemy[i].dp = 0;
 				}
 				// Revisits (highstage > stage) reuse the same four foes with the same enemyno
 				// values, but move them to y = 192.
@@ -299,15 +299,15 @@ namespace Dragonflamehighschool2
 			}
 			else if (this.player.stage == 3)
 			{
-				for (int num5 = 0; num5 < 4; num5++)
+				for (int i = 0; i < 4; i++)
 				{
-					this.enemy[num5].kind = 1;
-					this.enemy[num5].dir = 2;
-					this.enemy[num5].count = num5 * 10;
-					this.enemy[num5].state = 1;
-					this.enemy[num5].hp = 40;
-					this.enemy[num5].ap = 8;
-					this.enemy[num5].dp = 3;
+					this.enemy[i].kind = 1;
+					this.enemy[i].dir = 2;
+					this.enemy[i].count = i * 10;
+					this.enemy[i].state = 1;
+					this.enemy[i].hp = 40;
+					this.enemy[i].ap = 8;
+					this.enemy[i].dp = 3;
 				}
 				// On a revisit only the y values change (each is 64 more). The x values and
 				// enemyno stay the same.
@@ -358,17 +358,17 @@ namespace Dragonflamehighschool2
 			else if (this.player.stage == 4)
 			{
 				// A loop of one runs only for slot 0. Its count is 0 * 10 = 0.
-				for (int num6 = 0; num6 < 1; num6++)
+				for (int i = 0; i < 1; i++)
 				{
-					this.enemy[num6].kind = 5;
-					this.enemy[num6].dir = 2;
-					this.enemy[num6].enemyno = 0;
-					this.enemy[num6].count = num6 * 10;
-					this.enemy[num6].state = 1;
-					this.enemy[num6].hp = 1000;
-					this.enemy[num6].ap = 50;
-					this.enemy[num6].dp = 40;
-					this.enemy[num6].shagamif = 5;
+					this.enemy[i].kind = 5;
+					this.enemy[i].dir = 2;
+					this.enemy[i].enemyno = 0;
+					this.enemy[i].count = i * 10;
+					this.enemy[i].state = 1;
+					this.enemy[i].hp = 1000;
+					this.enemy[i].ap = 50;
+					this.enemy[i].dp = 40;
+					this.enemy[i].shagamif = 5;
 				}
 				this.enemy[0].x = 320f;
 				this.enemy[0].y = 192f;
@@ -377,15 +377,15 @@ namespace Dragonflamehighschool2
 			}
 			else if (this.player.stage == 5)
 			{
-				for (int num7 = 0; num7 < 3; num7++)
+				for (int i = 0; i < 3; i++)
 				{
-					this.enemy[num7].kind = 2;
-					this.enemy[num7].dir = 2;
-					this.enemy[num7].count = num7 * 10;
-					this.enemy[num7].state = 1;
-					this.enemy[num7].hp = 50;
-					this.enemy[num7].ap = 10;
-					this.enemy[num7].dp = 4;
+					this.enemy[i].kind = 2;
+					this.enemy[i].dir = 2;
+					this.enemy[i].count = i * 10;
+					this.enemy[i].state = 1;
+					this.enemy[i].hp = 50;
+					this.enemy[i].ap = 10;
+					this.enemy[i].dp = 4;
 				}
 				if (this.player.highstage <= this.player.stage)
 				{
@@ -421,18 +421,18 @@ namespace Dragonflamehighschool2
 			}
 			else if (this.player.stage == 18)
 			{
-				for (int num8 = 0; num8 < 1; num8++)
+				for (int i = 0; i < 1; i++)
 				{
-					this.enemy[num8].kind = 9;
-					this.enemy[num8].dir = 2;
-					this.enemy[num8].count = num8 * 10;
-					this.enemy[num8].state = 1;
+					this.enemy[i].kind = 9;
+					this.enemy[i].dir = 2;
+					this.enemy[i].count = i * 10;
+					this.enemy[i].state = 1;
 					// hp is 1000000 here, far above the 1000 given to the stage 4 and late stage 1
 					// foes.
-					this.enemy[num8].hp = 1000000;
-					this.enemy[num8].ap = 10;
-					this.enemy[num8].dp = 10;
-					this.enemy[num8].itemf = 0;
+					this.enemy[i].hp = 1000000;
+					this.enemy[i].ap = 10;
+					this.enemy[i].dp = 10;
+					this.enemy[i].itemf = 0;
 				}
 				this.enemy[0].x = 384f;
 				this.enemy[0].y = 320f;
