@@ -459,9 +459,9 @@ namespace Dragonflamehighschool2
 		{
 			IAsyncResult asyncResult = storageDevice.BeginOpenContainer(saveGameName, null, null);
 			asyncResult.AsyncWaitHandle.WaitOne();
-			StorageContainer result = storageDevice.EndOpenContainer(asyncResult);
+			StorageContainer container = storageDevice.EndOpenContainer(asyncResult);
 			asyncResult.AsyncWaitHandle.Close();
-			return result;
+			return container;
 		}
 		/// <summary>
 		/// Writes gameData as XML. The device argument is not used; the storageDevice field is
@@ -470,7 +470,7 @@ namespace Dragonflamehighschool2
 		private void SaveGameData(StorageDevice device)
 		{
 			StorageContainer storageContainer = Game1.OpenContainer(this.storageDevice, "Dragonflamehighschool2Savedata");
-			string text = "Dragonflamehighschool2Savedata.xml";
+			string fileName = "Dragonflamehighschool2Savedata.xml";
 
 
 			System.IO.Stream stream;
@@ -478,14 +478,14 @@ namespace Dragonflamehighschool2
 			// Truncate would throw on a missing file.
 			if (this.player.nosavef == 1)
 			{
-				stream = storageContainer.OpenFile(text, System.IO.FileMode.OpenOrCreate);
+				stream = storageContainer.OpenFile(fileName, System.IO.FileMode.OpenOrCreate);
 			}
 
 			else
 			{
 				// Truncate empties the existing file, so a shorter XML does not leave old bytes
 				// after the new root element.
-				stream = storageContainer.OpenFile(text, System.IO.FileMode.Truncate, System.IO.FileAccess.Write);
+				stream = storageContainer.OpenFile(fileName, System.IO.FileMode.Truncate, System.IO.FileAccess.Write);
 			}
 			System.Xml.Serialization.XmlSerializer xmlSerializer = new System.Xml.Serialization.XmlSerializer(typeof(GameData));
 			xmlSerializer.Serialize(stream, this.gameData);
@@ -501,8 +501,8 @@ namespace Dragonflamehighschool2
 		private void LoadGameData(StorageDevice device)
 		{
 			StorageContainer storageContainer = Game1.OpenContainer(this.storageDevice, "Dragonflamehighschool2Savedata");
-			string text = "Dragonflamehighschool2Savedata.xml";
-			if (!storageContainer.FileExists(text))
+			string fileName = "Dragonflamehighschool2Savedata.xml";
+			if (!storageContainer.FileExists(fileName))
 			{
 				// The gameData starting values match the player values below (highstage 1, mhp 50,
 				// ap 6, dp 6, everything else 0).
@@ -542,7 +542,7 @@ namespace Dragonflamehighschool2
 			}
 			else
 			{
-				System.IO.Stream stream = storageContainer.OpenFile(text, System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Read);
+				System.IO.Stream stream = storageContainer.OpenFile(fileName, System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Read);
 				System.Xml.Serialization.XmlSerializer xmlSerializer = new System.Xml.Serialization.XmlSerializer(typeof(GameData));
 				// Only gameData is replaced here. player fields and nosavef are not set from the
 				// file in this method.
